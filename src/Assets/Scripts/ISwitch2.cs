@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public interface ISwitch2 {
+      void SwitchOn();
+}
