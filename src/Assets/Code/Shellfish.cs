@@ -34,6 +34,11 @@ public class Shellfish : FixedEnemy
         }
     }
 
+    void Open()
+    {
+        open = true;
+    }
+
     void StayClose()
     {
         collider1.enabled = true;

@@ -168,7 +168,7 @@ public class Ufo : PlayerControlBase {
         // show at beginning of the level
         if (Cheese.gameDifficulty==0) {
             width=20;
-        } else if (Cheese.gameDifficulty==0) {
+        } else if (Cheese.gameDifficulty==1) {
             width=30;
         }
         transform.position= new Vector3(transform.position.x - width, transform.position.y, transform.position.z);
