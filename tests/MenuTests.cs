@@ -6,8 +6,6 @@ using Xunit;
 
 public class MenuTests
 {
-    static readonly string[] levels = { "Tutorial", "PinkElephant", "FlyInTheSky", "MasterOfCheese", "IceBearBar", "SharkSea", "CloudLion", "RoadTrip", "SpaceShip", "MoonBase" };
-
     // The MainMap scene: sliders, texts, splash panel and the level buttons, each with a "DisablePanel".
     static MainMenu Menu()
     {
@@ -21,9 +19,9 @@ public class MenuTests
             m.joystickText = Scene.Make("JoystickText").AddComponent<Text>();
             m.splashPanel = Scene.Make("SplashPanel");
             m.testNoise = new AudioClip();
-            for (int i = 0; i < levels.Length; i++)
+            for (int i = 0; i < Scene.Levels.Length; i++)
             {
-                GameObject button = Scene.Make("Level" + levels[i]);
+                GameObject button = Scene.Make("Level" + Scene.Levels[i]);
                 Scene.Make("DisablePanel", button);
                 m.LevelButton[i] = button.AddComponent<Button>();
             }

@@ -7,6 +7,8 @@ using UnityEngine.UI;
 
 static class Scene
 {
+    public static readonly string[] Levels = { "Tutorial", "PinkElephant", "FlyInTheSky", "MasterOfCheese", "IceBearBar", "SharkSea", "CloudLion", "RoadTrip", "SpaceShip", "MoonBase" };
+
     public static void New()
     {
         Host.Clear();
@@ -18,6 +20,7 @@ static class Scene
         JoystickMode.isOnPC = false;
         MultiLanguage.language = MultiLanguage.LANGUAGE.EN;
         Cheese.gameDifficulty = 0;
+        MainMenu.levelNames = (string[])Levels.Clone();
     }
 
     public static GameObject Make(string name, GameObject parent = null, string tag = "Untagged", float x = 0, float y = 0)
