@@ -112,6 +112,17 @@ static class Scene
         return GameObject.Find("MessageText").GetComponent<Text>();
     }
 
+    // Clicks through a talk until the message panel closes; returns the lines the talk showed.
+    public static int Talk(GameObject panel)
+    {
+        int lines = 0;
+        for (; panel.activeSelf && lines < 20; lines++)
+        {
+            Click();
+        }
+        return lines;
+    }
+
     // A click: held for a step, then let go.
     public static void Click()
     {
