@@ -61,6 +61,24 @@ public class TigerTests
     }
 
     [Fact]
+    public void OnScreenButtonsWalkAndJumpWhileTheyAreHeld()
+    {
+        Scene.New();
+        Scene.Ground();
+        TigerControl tiger = Scene.Tiger();
+        Rigidbody2D body = tiger.GetComponent<Rigidbody2D>();
+        Input.SetMouseButton(0, true);
+        tiger.xButtonLeftEnter();
+        tiger.xButtonUpEntered();
+        Host.Step();
+        Assert.True(body.velocity.x < 0);
+        Assert.True(body.velocity.y > 0);
+        Input.SetMouseButton(0, false);
+        Host.Step();
+        Assert.Equal(0f, body.velocity.x);
+    }
+
+    [Fact]
     public void FailingWhileFailedAndKicksCostNoMoreHearts()
     {
         Scene.New();
