@@ -126,4 +126,141 @@ public class EnemyTests
         Assert.False(closing.enabled);
         Assert.False(camembert.activeSelf);
     }
+
+    [Fact]
+    public void SwimmingEnemySwimsUpAndDownBetweenItsPoints()
+    {
+        Scene.New();
+        Scene.Tiger(-20, 0);
+        GameObject fish = Scene.Make("Fish", null, "Enemy", 0, 0);
+        Rigidbody2D body = fish.AddComponent<Rigidbody2D>();
+        fish.Add<SwimmingEnemy>(e => { e.rightObj = Scene.Make("Up", null, "Untagged", 5, 2); e.leftObj = Scene.Make("Down", null, "Untagged", 5, -2); e.maxSpeed = 2; });
+        Host.Step();
+        Assert.Equal(-2f, body.velocity.y);
+        Host.Step(60);
+        Assert.Equal(2f, body.velocity.y);
+        Assert.Equal(0f, fish.transform.position.x);
+        Host.Step(100);
+        Assert.Equal(-2f, body.velocity.y);
+    }
+
+    [Fact]
+    public void LaserDoorsLavaTubesAndEarthWormsAreDangerousOnlyWhileOn()
+    {
+        Scene.New();
+        TigerControl tiger = Scene.Tiger();
+        Scene.Make("RecoveryPoint", null, "Untagged", -5, 0);
+        GameObject laser = Scene.Make("LaserDoor");
+        BoxCollider2D beam = laser.AddComponent<BoxCollider2D>();
+        Animator anim = laser.AddComponent<Animator>();
+        laser.AddComponent<LaserDoor>();
+        Host.Step();
+        Scene.Touch(laser, tiger.Player());
+        Assert.Equal(TigerControl.STATE.WALKING, tiger.state);
+        int steps = 0;
+        for (; !beam.enabled && steps < 300; steps++)
+        {
+            Host.Step();
+        }
+        Assert.True(anim.GetBool("On"));
+        Scene.Touch(laser, tiger.Player());
+        Assert.Equal(TigerControl.STATE.FAILED, tiger.state);
+        Host.Step(51);
+        Assert.False(beam.enabled);
+        Host.Step(100);
+        Assert.True(beam.enabled);
+
+        Scene.New();
+        tiger = Scene.Tiger();
+        Scene.Make("RecoveryPoint", null, "Untagged", -5, 0);
+        ParticleSystem fire = Scene.Make("Fire").AddComponent<ParticleSystem>();
+        ParticleSystem smoke = Scene.Make("Smoke").AddComponent<ParticleSystem>();
+        GameObject lava = Scene.Make("LavaTube");
+        lava.AddComponent<BoxCollider2D>();
+        lava.Add<LavaTube>(l => { l.fire = fire.gameObject; l.smoke = smoke.gameObject; });
+        Host.Step(251);
+        Assert.True(smoke.isPlaying);
+        Scene.Touch(lava, tiger.Player());
+        Assert.Equal(TigerControl.STATE.WALKING, tiger.state);
+        Host.Step(100);
+        Assert.True(fire.isPlaying);
+        Assert.True(lava.GetComponent<LavaTube>().fireActive);
+        Scene.Touch(lava, tiger.Player());
+        Assert.Equal(TigerControl.STATE.FAILED, tiger.state);
+        Host.Step(50);
+        Assert.False(fire.isPlaying);
+
+        GameObject wurm = Scene.Make("EarthWurm");
+        BoxCollider2D bite = wurm.AddComponent<BoxCollider2D>();
+        Animator wurmAnim = wurm.AddComponent<Animator>();
+        EarthWurm earthWurm = wurm.AddComponent<EarthWurm>();
+        Host.Step();
+        Assert.False(bite.enabled);
+        Host.Step(500);
+        Assert.True(wurmAnim.GetBool("Attack"));
+        earthWurm.dangerous = true;
+        Host.Step();
+        Assert.True(bite.enabled);
+    }
+
+    [Fact]
+    public void FallingIceThrownStonesSawsAndCheeseBombs()
+    {
+        Scene.New();
+        TigerControl tiger = Scene.Tiger();
+        Scene.Panel();
+        Scene.Make("RecoveryPoint", null, "Untagged", -5, 0);
+        GameObject ice = Scene.Make("Ice", null, "Untagged", 2, 5);
+        Rigidbody2D iceBody = ice.AddComponent<Rigidbody2D>();
+        ice.AddComponent<AudioSource>();
+        ice.AddComponent<FallingIce>();
+        Host.Step();
+        Assert.True(iceBody.isKinematic);
+        tiger.transform.position = new Vector3(3, 0, 0);
+        Host.Step();
+        Assert.False(iceBody.isKinematic);
+        Scene.Touch(ice, tiger.Player());
+        Assert.Equal(TigerControl.STATE.FAILED, tiger.state);
+
+        GameObject stone = Host.Prefab("Stone");
+        Scene.Make("StoneThrower", null, "Untagged", 7, 1).AddComponent<StoneThrower>().stone = stone;
+        GameObject kong = Scene.Make("RoboKong", null, "Untagged", 9, 1);
+        kong.AddComponent<Animator>();
+        kong.AddComponent<RoboKong>().stone = stone;
+        Host.Step(251);
+        Assert.True(kong.GetComponent<Animator>().GetBool("Throw"));
+        Assert.Equal(7f, GameObject.Find("Stone(Clone)").transform.position.x);
+        Host.Step(25);
+        Assert.False(kong.GetComponent<Animator>().GetBool("Throw"));
+        Assert.Equal(2, System.Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), o => o.name == "Stone(Clone)").Length);
+
+        GameObject enemy = Scene.Make("Enemy", null, "Enemy");
+        enemy.AddComponent<BoxCollider2D>();
+        GameObject saw = Scene.Make("Saw");
+        saw.AddComponent<RollingSawDestroyer>();
+        Scene.Touch(saw, enemy);
+        Host.Step();
+        Assert.True(enemy == null);
+
+        GameObject bomb = Scene.Make("CheeseBomb", null, "bomb");
+        bomb.AddComponent<BoxCollider2D>();
+        bomb.AddComponent<AudioSource>();
+        ParticleSystem blast = bomb.AddComponent<ParticleSystem>();
+        bomb.AddComponent<Bomb>();
+        GameObject wall = Scene.Make("Wall", null, "Wall");
+        wall.AddComponent<BoxCollider2D>();
+        GameObject catcher = Scene.Make("Catcher", null, "Enemy");
+        catcher.AddComponent<BoxCollider2D>();
+        catcher.AddComponent<FixedEnemy>().catchNotKick = true;
+        Scene.Touch(bomb, wall);
+        Scene.Touch(catcher, bomb);
+        Assert.True(blast.isPlaying);
+        Assert.True(bomb.GetComponent<AudioSource>().isPlaying);
+        Host.Step(11);
+        Assert.True(wall == null);
+        Assert.True(catcher == null);
+        Assert.False(bomb == null);
+        Host.Step(40);
+        Assert.True(bomb == null);
+    }
 }

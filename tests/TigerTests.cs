@@ -121,4 +121,44 @@ public class TigerTests
         Assert.True(panel.activeSelf);
         Assert.Equal(TigerControl.STATE.SITTING, tiger.state);
     }
+
+    [Fact]
+    public void LaddersCloseUnderAFallingTigerSteamPushesItUpAndTheSwampCostsAHeart()
+    {
+        Scene.New();
+        TigerControl tiger = Scene.Tiger();
+        Scene.Panel();
+        Rigidbody2D body = tiger.GetComponent<Rigidbody2D>();
+        GameObject ladderObject = Scene.Make("Ladder");
+        BoxCollider2D rung = ladderObject.AddComponent<BoxCollider2D>();
+        rung.isTrigger = true;
+        ladderObject.AddComponent<Ladder>();
+        body.velocity = new Vector2(0, -1);
+        Host.Step();
+        Assert.False(rung.isTrigger);
+
+        GameObject steam = Scene.Make("Steam");
+        steam.AddComponent<Steam>().force = 500;
+        Scene.Touch(steam, tiger.Player());
+        Assert.Equal(9f, body.velocity.y);
+        Host.Step();
+        Assert.True(rung.isTrigger);
+        Scene.Touch(ladderObject, tiger.Player());
+        body.velocity = new Vector2(0, -1);
+        Host.Step();
+        Assert.True(rung.isTrigger);
+
+        ParticleSystem splash = Scene.Make("Splash").AddComponent<ParticleSystem>();
+        Scene.Make("RecoveryPoint", null, "Untagged", -5, 0);
+        GameObject swamp = Scene.Make("Swamp");
+        swamp.AddComponent<Swamp>();
+        tiger.splash = new AudioClip();
+        Scene.Touch(swamp, tiger.Player());
+        Assert.True(splash.isPlaying);
+        Assert.Same(tiger.splash, tiger.GetComponent<AudioSource>().clip);
+        Assert.Equal(TigerControl.STATE.FAILED, tiger.state);
+        Assert.False(GameObject.Find("HearthImage4").GetComponent<UnityEngine.UI.Image>().enabled);
+        Host.Step(101);
+        Assert.Equal(-5f, tiger.transform.position.x);
+    }
 }
