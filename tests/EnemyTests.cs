@@ -196,8 +196,13 @@ public class EnemyTests
         EarthWurm earthWurm = wurm.AddComponent<EarthWurm>();
         Host.Step();
         Assert.False(bite.enabled);
-        Host.Step(500);
-        Assert.True(wurmAnim.GetBool("Attack"));
+        for (steps = 0; !wurmAnim.GetBool("Attack") && steps < 510; steps++)
+        {
+            Host.Step();
+        }
+        Assert.InRange(steps, 148, 501);
+        Host.Step(201);
+        Assert.False(wurmAnim.GetBool("Attack"));
         earthWurm.dangerous = true;
         Host.Step();
         Assert.True(bite.enabled);

@@ -138,4 +138,43 @@ public class MechanicsTests
         Host.Step();
         Assert.Equal(2f, camera.transform.position.y);
     }
+
+    [Fact]
+    public void DoorsCloseBehindStonesRollIceMountainsRightThemselvesAndTheWhaleCarriesTheTiger()
+    {
+        Scene.New();
+        TigerControl tiger = Scene.Tiger();
+        Scene.Ground();
+        GameObject door = Scene.Make("Door");
+        Rigidbody2D doorBody = door.AddComponent<Rigidbody2D>();
+        door.AddComponent<AudioSource>();
+        door.Add<ClosingDoor>(d => d.fallingStoneTrigger = Scene.Make("DoorTrigger", null, "Untagged", 2, 0));
+        GameObject rect = Scene.Make("Rect");
+        BoxCollider2D rectCollider = rect.AddComponent<BoxCollider2D>();
+        GameObject check = Scene.Make("StoneGroundCheck", null, "Untagged", 0, -0.45f);
+        Scene.Make("Stone").Add<RollingStone1>(r => { r.rectangle = rect; r.groundCheck = check; });
+        GameObject mountain = Scene.Make("IceMountain");
+        Rigidbody2D mountainBody = mountain.AddComponent<Rigidbody2D>();
+        mountain.AddComponent<IceMontain>();
+        mountain.transform.rotation = Quaternion.AngleAxis(30, Vector3.forward);
+        Host.Step();
+        Assert.True(doorBody.isKinematic);
+        Assert.True(rectCollider.enabled);
+        Assert.True(mountainBody.angularVelocity < 0);
+        tiger.transform.position = new Vector3(3, 0, 0);
+        check.transform.position = new Vector3(0, 1, 0);
+        Host.Step();
+        Assert.False(doorBody.isKinematic);
+        Assert.False(rectCollider.enabled);
+
+        GameObject whale = Scene.Make("Whale");
+        whale.Add<WhaleStart>(w => w.tigerStartPosition = Scene.Make("TigerStart", null, "Untagged", 20, 1));
+        Host.Step(2);
+        Assert.False(tiger.gameObject.activeSelf);
+        Host.Step(200);
+        Assert.True(whale == null);
+        Assert.True(tiger.gameObject.activeSelf);
+        Assert.Equal(20f, tiger.transform.position.x);
+        Assert.Equal(TigerControl.STATE.WALKING, tiger.state);
+    }
 }

@@ -116,7 +116,7 @@ static class Scene
     public static int Talk(GameObject panel)
     {
         int lines = 0;
-        for (; panel.activeSelf && lines < 20; lines++)
+        for (; panel.activeSelf && lines < 50; lines++)
         {
             Click();
         }
