@@ -9,7 +9,6 @@ public class TigerControl : PlayerControlBase {
     public float maxSpeed = 5f;
     public float jumpForce = 400f;
     public float kickForce = 200f;
-    public float itemSpeed = 0.1f;
     public GameObject cheeseBombExp;
 
     private Rigidbody2D myRigidbody2D;
@@ -223,7 +222,7 @@ public class TigerControl : PlayerControlBase {
 
     // The receiver took an item: it travels from the tiger to the receiver.
     public void GiveItem(GameObject obj) {
-        StartItem(obj, false, Cheese.ITEM_TYPE.CHEESE_BOMB_ITEM1);
+        StartItem(obj, false);
         obj.transform.position = transform.position;
     }
 
@@ -233,21 +232,21 @@ public class TigerControl : PlayerControlBase {
             obj = Instantiate(obj);
         }
         itemCopy = copy;
-        StartItem(obj, true, item);
+        itemType = item;
+        StartItem(obj, true);
         obj.transform.position = itemPartner.transform.position;
     }
 
-    private void StartItem(GameObject obj, bool toTiger, Cheese.ITEM_TYPE item) {
+    private void StartItem(GameObject obj, bool toTiger) {
         itemPartner = itemReceiver;
         itemObj = obj;
         itemToTiger = toTiger;
-        itemType = item;
         obj.SetActive(true);
     }
 
     private void MoveItem() {
         Vector2 target = itemToTiger ? transform.position : itemPartner.transform.position;
-        itemObj.transform.position = Vector2.MoveTowards(itemObj.transform.position, target, itemSpeed);
+        itemObj.transform.position = Vector2.MoveTowards(itemObj.transform.position, target, 0.1f);
         if (Vector2.Distance(itemObj.transform.position, target) > 0.01f) {
             return;
         }
