@@ -79,10 +79,8 @@ public class TigerControl : PlayerControlBase {
             } else if (Mathf.Abs(myRigidbody2D.velocity.x) > maxSpeed) {
                 myRigidbody2D.velocity = new Vector2(Mathf.Sign(myRigidbody2D.velocity.x) * maxSpeed, myRigidbody2D.velocity.y);
             }
-            if (h > 0 && !facingRight) {
-                Flip();
-            } else if (h < 0 && facingRight) {
-                Flip();
+            if (h != 0) {
+                Face(h > 0);
             }
             if (v > 0 && grounded && myRigidbody2D.velocity.y <= 0.1f) {
                 myRigidbody2D.AddForce(new Vector2(0f, jumpForce));
