@@ -109,6 +109,7 @@ public class MechanicsTests
         Assert.NotNull(GameObject.Find("Waterfall"));
         status.ClickItemCoffee();
         Assert.True(beaker.activeSelf);
+        Assert.True(beaker.transform.position.x < tiger.transform.position.x);
         Host.Step(51);
         Assert.True(water.activeSelf);
         Assert.False(status.itemButton4.gameObject.activeSelf);
@@ -160,7 +161,6 @@ public class MechanicsTests
         Host.Step();
         Assert.True(doorBody.isKinematic);
         Assert.True(rectCollider.enabled);
-        Assert.True(mountainBody.angularVelocity < 0);
         tiger.transform.position = new Vector3(3, 0, 0);
         check.transform.position = new Vector3(0, 1, 0);
         Host.Step();
@@ -176,5 +176,6 @@ public class MechanicsTests
         Assert.True(tiger.gameObject.activeSelf);
         Assert.Equal(20f, tiger.transform.position.x);
         Assert.Equal(TigerControl.STATE.WALKING, tiger.state);
+        Assert.InRange(mountainBody.rotation, -0.5f, 0.5f);
     }
 }

@@ -236,7 +236,7 @@ namespace UnityEngine
         }
     }
 
-    // Position is the parent's position plus the local one; the parent's rotation and scale are left out.
+    // Position is the parent's position plus the local one scaled by the parents' scale; the parents' rotation is left out.
     public class Transform : Component
     {
         internal Transform parentTransform;
@@ -248,8 +248,25 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
-            set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
+            get { return parentTransform == null ? localPosition : parentTransform.position + Scaled(localPosition, parentTransform.scaleInWorld, false); }
+            set { localPosition = parentTransform == null ? value : Scaled(value - parentTransform.position, parentTransform.scaleInWorld, true); }
+        }
+
+        // The scale of this transform and all its parents together.
+        private Vector3 scaleInWorld
+        {
+            get { return parentTransform == null ? localScale : Scaled(localScale, parentTransform.scaleInWorld, false); }
+        }
+
+        // Dividing by a flat axis (2D scripts often leave scale z at 0) gives no offset, not an infinite one.
+        private static Vector3 Scaled(Vector3 v, Vector3 scale, bool divide)
+        {
+            return divide ? new Vector3(Divided(v.x, scale.x), Divided(v.y, scale.y), Divided(v.z, scale.z)) : new Vector3(v.x * scale.x, v.y * scale.y, v.z * scale.z);
+        }
+
+        private static float Divided(float a, float b)
+        {
+            return b == 0f ? 0f : a / b;
         }
 
         public Transform parent

@@ -21,7 +21,8 @@ namespace UnityEngine
 
         public float rotation
         {
-            get { return transform.rotation.eulerAngles.z; }
+            // Signed, -180 to 180, as a body's angle in Unity is not folded into 0..360.
+            get { float angle = transform.rotation.eulerAngles.z; return angle > 180f ? angle - 360f : angle; }
             set { transform.rotation = Quaternion.AngleAxis(value, Vector3.forward); }
         }
 
