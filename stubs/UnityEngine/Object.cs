@@ -248,20 +248,25 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get { return parentTransform == null ? localPosition : parentTransform.position + Scaled(localPosition, parentTransform.scaleInWorld, false); }
-            set { localPosition = parentTransform == null ? value : Scaled(value - parentTransform.position, parentTransform.scaleInWorld, true); }
+            get { return parentTransform == null ? localPosition : parentTransform.position + Scaled(localPosition, parentTransform.scaleInWorld); }
+            set { localPosition = parentTransform == null ? value : Unscaled(value - parentTransform.position, parentTransform.scaleInWorld); }
         }
 
         // The scale of this transform and all its parents together.
         private Vector3 scaleInWorld
         {
-            get { return parentTransform == null ? localScale : Scaled(localScale, parentTransform.scaleInWorld, false); }
+            get { return parentTransform == null ? localScale : Scaled(localScale, parentTransform.scaleInWorld); }
+        }
+
+        private static Vector3 Scaled(Vector3 v, Vector3 scale)
+        {
+            return new Vector3(v.x * scale.x, v.y * scale.y, v.z * scale.z);
         }
 
         // Dividing by a flat axis (2D scripts often leave scale z at 0) gives no offset, not an infinite one.
-        private static Vector3 Scaled(Vector3 v, Vector3 scale, bool divide)
+        private static Vector3 Unscaled(Vector3 v, Vector3 scale)
         {
-            return divide ? new Vector3(Divided(v.x, scale.x), Divided(v.y, scale.y), Divided(v.z, scale.z)) : new Vector3(v.x * scale.x, v.y * scale.y, v.z * scale.z);
+            return new Vector3(Divided(v.x, scale.x), Divided(v.y, scale.y), Divided(v.z, scale.z));
         }
 
         private static float Divided(float a, float b)
