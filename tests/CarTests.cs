@@ -26,6 +26,9 @@ public class CarTests
         Host.Step();
         Assert.Equal(car.maxSpeed, GameObject.Find("Wheel1").GetComponent<HingeJoint2D>().motor.motorSpeed);
         Assert.Same(car.car2, audio.clip);
+        audio.time = 0.5f;
+        Host.Step();
+        Assert.Equal(0.5f, audio.time);
         Input.SetAxis("Horizontal", 0);
 
         GameObject tube = Scene.Make("Tube", null, "Tube");

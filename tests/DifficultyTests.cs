@@ -43,6 +43,12 @@ public class DifficultyTests
         Assert.Equal(0, Cheese.gameDifficulty);
 
         Scene.New();
+        helper = Helper();
+        helper.SetHeartOfActualLevel(1, 0);
+        Assert.True(high.activeSelf && medium.activeSelf);
+        Assert.Equal(0, Cheese.gameDifficulty);
+
+        Scene.New();
         PlayerPrefs.SetInt("GameOverFails0", 1);
         PlayerPrefs.SetInt("nrOfHearts", 3);
         Helper();

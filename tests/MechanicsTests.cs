@@ -35,7 +35,13 @@ public class MechanicsTests
         Assert.Equal(TigerControl.STATE.FAILED, tiger.state);
         Host.Step(101);
 
-        foreach (GameObject target in new[] { lift, door, laser })
+        tiger.gameObject.tag = "Untagged";
+        GameObject liftLever = Switch(lift);
+        tiger.gameObject.tag = "PlayerScript";
+        Scene.Touch(GameObject.Find("Switch"), tiger.Player());
+        Assert.Equal(0.4f, liftLever.transform.position.x);
+        GameObject.Find("Switch").name = "Used";
+        foreach (GameObject target in new[] { door, laser })
         {
             GameObject lever = Switch(target);
             Scene.Touch(GameObject.Find("Switch"), tiger.Player());
@@ -138,6 +144,10 @@ public class MechanicsTests
         Scene.Touch(special, tiger.Player());
         Host.Step();
         Assert.Equal(2f, camera.transform.position.y);
+        camera.GetComponent<CameraFollow>().xOffset = 2;
+        camera.transform.position = new Vector3(7, 3, 0);
+        Host.Step(20);
+        Assert.Equal(7f, camera.transform.position.x);
     }
 
     [Fact]

@@ -112,12 +112,13 @@ static class Scene
         return GameObject.Find("MessageText").GetComponent<Text>();
     }
 
-    // Clicks through a talk until the message panel closes; returns the lines the talk showed.
+    // Clicks through a talk until the message panel closes, a click to show each line whole and one to go on; returns the lines the talk showed.
     public static int Talk(GameObject panel)
     {
         int lines = 0;
         for (; panel.activeSelf && lines < 50; lines++)
         {
+            Click();
             Click();
         }
         return lines;

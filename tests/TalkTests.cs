@@ -43,7 +43,10 @@ public class TalkTests
         Scene.Click();
         Assert.StartsWith("Ea", Scene.Typed().text);
         Scene.Click();
+        Assert.Equal("Each tiger can swim, but must be careful with the crocodiles!", Scene.Typed().text);
+        Scene.Click();
         Assert.StartsWith("Av", Scene.Typed().text);
+        Scene.Click();
         Scene.Click();
         Assert.False(panel.activeSelf);
         Assert.Equal(TigerControl.STATE.WALKING, tiger.state);
@@ -216,6 +219,9 @@ public class TalkTests
         Host.Step(50);
         Assert.True(doorBody.isKinematic);
         Assert.Equal("98", evil.positionText.text);
+        Scene.Touch(robot, tiger.Player());
+        Host.Step(51);
+        Assert.Equal("97", evil.positionText.text);
     }
 
     [Fact]

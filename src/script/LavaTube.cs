@@ -57,7 +57,7 @@ public class LavaTube : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D collider) {
 		if(fireActive){
 			
-			if(carScript != null){
+			if(collider.gameObject.CompareTag("Player") && carScript != null){
 				carScript.Catched(recoveryPoint.transform.position);
 			}
 			

@@ -90,7 +90,6 @@ public class UfoEnd : MonoBehaviour {
 				if(GetMouseClicked()){
 					actualIndex = actualText.Length;
 					messageText.text = actualText;
-					closeMessagePanel();
 				}else{
 					delay = delay + Time.deltaTime;
 					if(delay > 0.01f){

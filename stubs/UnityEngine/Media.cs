@@ -20,10 +20,11 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
+        public float time; // playback position; Play starts the clip again from 0
 
         public bool isPlaying { get; private set; }
 
-        public void Play() { isPlaying = true; }
+        public void Play() { isPlaying = true; time = 0f; }
     }
 
     public class ParticleSystem : Component

@@ -103,7 +103,7 @@ public class Nessy1 : Talker
         {
             talkState++;
             allreadyMeet = true;
-            if ( Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+            if ( Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.WindowsEditor)
             {
                 talkState++;
                 return MultiLanguage.get("Drücke dazu die Pfeiltasten!", "Press the cursor button to do so!");
@@ -165,7 +165,7 @@ public class Nessy1 : Talker
         {
             talkState++;
             allreadyMeet = true;
-            if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+            if (Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.WindowsEditor)
                 return MultiLanguage.get("Drücke dazu auf die Käse-Taste oben rechts oder die Strg bzw. Ctrl-Taste!", "Press the cheese button at the top right or the Ctrl-Key to use it!");
             else
                 return MultiLanguage.get("Drücke dazu auf die Käse-Taste oben rechts!", "Press the cheese button at the top right tu use it!");

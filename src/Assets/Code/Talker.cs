@@ -112,7 +112,6 @@ public class Talker : MonoBehaviour
                     actualIndex = actualText.Length;
                     messageText.text = actualText;
                     stopTalkingAndGiveThingsIfPending();
-                    closeMessagePanel();
                 }
                 else
                 {

@@ -20,7 +20,7 @@ public class CameraFollow : MonoBehaviour
 
 	private bool CheckXMargin()
 	{
-		return Mathf.Abs(transform.position.x - player.position.x) > xMargin;
+		return Mathf.Abs(transform.position.x - xOffset - player.position.x) > xMargin;
 	}
 
 	private bool CheckYMargin()
@@ -35,11 +35,11 @@ public class CameraFollow : MonoBehaviour
 
 	private void TrackPlayer()
 	{
-		float num = transform.position.x;
+		float num = transform.position.x - xOffset;
 		float num2 = transform.position.y;
 		if (CheckXMargin())
 		{
-			num = Mathf.Lerp(transform.position.x, player.position.x, xSmooth * Time.deltaTime);
+			num = Mathf.Lerp(num, player.position.x, xSmooth * Time.deltaTime);
 		}
 		if (CheckYMargin())
 		{

@@ -67,12 +67,12 @@ public class Car : PlayerControlBase {
             dir = 0;
         }
 
-        if (dir == -1) {
+        if (dir == -1 && !(audioSource.isPlaying && audioSource.clip == car1)) {
             audioSource.clip = car1;
             audioSource.Play();
         }
         
-        if (dir == 1){
+        if (dir == 1 && !(audioSource.isPlaying && audioSource.clip == car2)){
             audioSource.clip = car2;
             audioSource.Play();
         }

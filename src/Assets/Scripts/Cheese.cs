@@ -177,7 +177,6 @@ public class Cheese : MonoBehaviour {
 			if (dt > 200) {
 				dt = 200;
 			}
-			dt = 200;
 			helpReturnTime -= (dt - 100) / 1000f;
 		} else if (dt < 50) {
 			helpReturnTime += (50 - dt) / 500f;

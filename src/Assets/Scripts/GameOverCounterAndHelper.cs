@@ -128,7 +128,7 @@ public class GameOverCounterAndHelper : MonoBehaviour
 		if (!this.HeartListDifficultyMediumReactivated && nrOfHearts + coins / 10 <= 2)
 		{
 			this.HeartListDifficultyMediumReactivated = true;
-			Cheese.gameDifficulty = this.gameDifficulty = 1;
+			Cheese.gameDifficulty = this.gameDifficulty = Mathf.Min(this.gameDifficulty, 1);
 			foreach (GameObject obj3 in this.HeartListDifficultyMedium)
 			{
 				if (obj3 != null)

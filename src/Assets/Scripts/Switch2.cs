@@ -13,7 +13,6 @@ public class Switch2 : MonoBehaviour {
 		GameObject entry = GameObject.FindGameObjectWithTag("PlayerScript");
         if (entry != null) {
             tigerScript = entry.GetComponent<TigerControl>();
-        } else {
             tigerCar = entry.GetComponent<Car>();
         }
 	}

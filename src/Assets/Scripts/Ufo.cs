@@ -218,6 +218,9 @@ public class Ufo : PlayerControlBase {
     }
 
     public void ButtonLaser() {
+        if (!buttonsEnabled || state == MoonState.MoonPositionSetLanded) {
+            return;
+        }
         Vector3 tmp = new Vector3(transform.position.x + 1.5f, transform.position.y - 0.5f, -3.1f);
         var impulseItem = Instantiate(laserBomb, tmp, Quaternion.identity);
         impulseItem.GetComponent<Rigidbody2D>().velocity = new Vector2(laserSpeedX, 0);

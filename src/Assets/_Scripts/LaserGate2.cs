@@ -20,7 +20,7 @@ public class LaserDoor2 : MonoBehaviour, ISwitch2 {
     }
 
 	void OnTriggerEnter2D(Collider2D collider) {
-		if (fireActive && tigerScript != null) {
+		if (fireActive && collider.gameObject.CompareTag("Player") && tigerScript != null) {
 			tigerScript.Catched(recoveryPoint.transform.position);
 		}
 	}

@@ -27,7 +27,7 @@ public class LaserDoor : MonoBehaviour {
     }
 
 	void OnTriggerEnter2D(Collider2D collider) {
-		if (fireActive && tigerScript != null) {
+		if (fireActive && collider.gameObject.CompareTag("Player") && tigerScript != null) {
 			tigerScript.Catched(recoveryPoint.transform.position);
 		}
 	}

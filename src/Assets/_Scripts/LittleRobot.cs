@@ -50,7 +50,10 @@ public class EvilRobot : Talker {
 			return MultiLanguage.get("Selbstzerstörung aktiviert!", "Self destruction activated!");
 		} else {
 			positionPanel.SetActive(true);
-			Invoke("CountDown", 0f);
+			if (talkState == 1) {
+				talkState++;
+				Invoke("CountDown", 0f);
+			}
 			return null;
 		}
 	}
