@@ -35,24 +35,24 @@ public class CameraFollow : MonoBehaviour
 
 	private void TrackPlayer()
 	{
-		float num = transform.position.x - xOffset;
-		float num2 = transform.position.y;
+		float targetX = transform.position.x - xOffset;
+		float targetY = transform.position.y;
 		if (CheckXMargin())
 		{
-			num = Mathf.Lerp(num, player.position.x, xSmooth * Time.deltaTime);
+			targetX = Mathf.Lerp(targetX, player.position.x, xSmooth * Time.deltaTime);
 		}
 		if (CheckYMargin())
 		{
-			num2 = Mathf.Lerp(transform.position.y, player.position.y, ySmooth * Time.deltaTime);
+			targetY = Mathf.Lerp(transform.position.y, player.position.y, ySmooth * Time.deltaTime);
 		}
-		num2 = Mathf.Clamp(num2, minY, maxY);
+		targetY = Mathf.Clamp(targetY, minY, maxY);
 
 		if (!fixY)
 		{
-			transform.position = new Vector3(num + xOffset, num2, transform.position.z);
+			transform.position = new Vector3(targetX + xOffset, targetY, transform.position.z);
 		} else
 		{
-			transform.position = new Vector3(num + xOffset, transform.position.y, transform.position.z);
+			transform.position = new Vector3(targetX + xOffset, transform.position.y, transform.position.z);
 		}
 	}
 }

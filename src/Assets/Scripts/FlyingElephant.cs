@@ -51,13 +51,13 @@ public class FlyingElephant : PlayerControlBase
 	{
 		if (buttonsEnabled)
 		{
-			float num = 0f;
-			float num2 = 0f;
+			float moveY = 0f;
+			float moveX = 0f;
 			if (joystick != null)
 			{
-				num2 = joystick.GetH();
-				num = joystick.GetV();
-				if (num == 0f && num2 == 0f)
+				moveX = joystick.GetH();
+				moveY = joystick.GetV();
+				if (moveY == 0f && moveX == 0f)
 				{
 					buttonRight = false;
 					buttonLeft = false;
@@ -67,8 +67,8 @@ public class FlyingElephant : PlayerControlBase
 			}
 			else if (JoystickMode.isOnPC)
 			{
-				num2 = Input.GetAxis("Horizontal");
-				num = Input.GetAxis("Vertical");
+				moveX = Input.GetAxis("Horizontal");
+				moveY = Input.GetAxis("Vertical");
 			}
 
 			if (!Input.GetMouseButton(0))
@@ -81,33 +81,33 @@ public class FlyingElephant : PlayerControlBase
 
 			if (buttonRight)
 			{
-				num2 = 1f;
+				moveX = 1f;
 			} else if (buttonLeft)
 			{
-				num2 = -1f;
+				moveX = -1f;
 			}
 
 			if (buttonUp)
 			{
-				num = 1f;
+				moveY = 1f;
 			} else if (buttonDown)
 			{
-				num = -1f;
+				moveY = -1f;
 			}
 
-			if (num * myRigidbody2D.velocity.y < maxSpeedY)
+			if (moveY * myRigidbody2D.velocity.y < maxSpeedY)
 			{
-				myRigidbody2D.AddForce(Vector2.up * num * moveForceY);
+				myRigidbody2D.AddForce(Vector2.up * moveY * moveForceY);
 			}
 
-			if (num2 > 0f && myRigidbody2D.velocity.x < maxSpeedX)
+			if (moveX > 0f && myRigidbody2D.velocity.x < maxSpeedX)
 			{
-				myRigidbody2D.AddForce(Vector2.right * num2 * moveForceX);
+				myRigidbody2D.AddForce(Vector2.right * moveX * moveForceX);
 			}
 
-			if (num2 < 0f && myRigidbody2D.velocity.x > minSpeedX)
+			if (moveX < 0f && myRigidbody2D.velocity.x > minSpeedX)
 			{
-				myRigidbody2D.AddForce(Vector2.right * num2 * moveForceX);
+				myRigidbody2D.AddForce(Vector2.right * moveX * moveForceX);
 			}
 
 			if (Mathf.Abs(myRigidbody2D.velocity.y) > maxSpeedY)

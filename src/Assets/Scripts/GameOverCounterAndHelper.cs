@@ -18,76 +18,76 @@ public class GameOverCounterAndHelper : MonoBehaviour
 
 	private void Start()
 	{
-		this.ActualLevelKey = "GameOverFails" + this.actualLevel.ToString();
-		if (!PlayerPrefs.HasKey(this.ActualLevelKey))
+		ActualLevelKey = "GameOverFails" + actualLevel;
+		if (!PlayerPrefs.HasKey(ActualLevelKey))
 		{
-			PlayerPrefs.SetInt(this.ActualLevelKey, 0);
+			PlayerPrefs.SetInt(ActualLevelKey, 0);
 		}
-		this.gameOversOfActualLevel = PlayerPrefs.GetInt(this.ActualLevelKey);
-		if (this.actualLevel > 0)
+		gameOversOfActualLevel = PlayerPrefs.GetInt(ActualLevelKey);
+		if (actualLevel > 0)
 		{
-			this.LastLevelKey = "GameOverFails" + (this.actualLevel - 1).ToString();
-			if (PlayerPrefs.HasKey(this.LastLevelKey))
+			LastLevelKey = "GameOverFails" + (actualLevel - 1);
+			if (PlayerPrefs.HasKey(LastLevelKey))
 			{
-				this.gameOversOfLastLevel = PlayerPrefs.GetInt(this.LastLevelKey);
+				gameOversOfLastLevel = PlayerPrefs.GetInt(LastLevelKey);
 			}
 		}
 		if (PlayerPrefs.HasKey("Coins"))
 		{
-			this.coins = PlayerPrefs.GetInt("Coins");
+			coins = PlayerPrefs.GetInt("Coins");
 		}
 		if (PlayerPrefs.HasKey("nrOfHearts"))
 		{
-			this.nrOfHearts = PlayerPrefs.GetInt("nrOfHearts");
+			nrOfHearts = PlayerPrefs.GetInt("nrOfHearts");
 		}
-		this.gameDifficulty = 0;
+		gameDifficulty = 0;
 		if (gameOversOfActualLevel > 0)
 		{
-			this.gameDifficulty = 0;
-		} else if (this.gameOversOfLastLevel > 1)
+			gameDifficulty = 0;
+		} else if (gameOversOfLastLevel > 1)
 		{
-			this.gameDifficulty = 0;
-		} else if (this.gameOversOfLastLevel > 0)
+			gameDifficulty = 0;
+		} else if (gameOversOfLastLevel > 0)
 		{
-			this.gameDifficulty = 1;
-			if (this.nrOfHearts <= 2)
+			gameDifficulty = 1;
+			if (nrOfHearts <= 2)
 			{
-				this.gameDifficulty = 0;
+				gameDifficulty = 0;
 			}
 		} else
 		{
-			this.gameDifficulty = 2;
+			gameDifficulty = 2;
 		}
-		Cheese.gameDifficulty = this.gameDifficulty;
-		if (this.gameDifficulty == 2)
+		Cheese.gameDifficulty = gameDifficulty;
+		if (gameDifficulty == 2)
 		{
-			foreach (GameObject obj in this.HeartListDifficultyHigh)
+			foreach (GameObject heart in HeartListDifficultyHigh)
 			{
-				if (obj != null)
+				if (heart != null)
 				{
-					obj.SetActive(false);
+					heart.SetActive(false);
 				}
 			}
 			Debug.Log("Delete cheese for highest difficulty");
 		}
-		if (this.gameDifficulty >= 1)
+		if (gameDifficulty >= 1)
 		{
-			foreach (GameObject obj2 in this.HeartListDifficultyMedium)
+			foreach (GameObject heart in HeartListDifficultyMedium)
 			{
-				if (obj2 != null)
+				if (heart != null)
 				{
-					obj2.SetActive(false);
+					heart.SetActive(false);
 				}
 			}
 			Debug.Log("Delete cheese for higher difficulty");
 		}
-		if (this.gameDifficulty == 0)
+		if (gameDifficulty == 0)
 		{
-			foreach (GameObject obj3 in this.EnemyListDifficultyEasy)
+			foreach (GameObject enemy in EnemyListDifficultyEasy)
 			{
-				if (obj3 != null)
+				if (enemy != null)
 				{
-					obj3.SetActive(false);
+					enemy.SetActive(false);
 				}
 			}
 			Debug.Log("Delete enemis for lowest difficulty");
@@ -96,8 +96,8 @@ public class GameOverCounterAndHelper : MonoBehaviour
 
 	public void IncrementgameOversOfActualLevel()
 	{
-		this.gameOversOfActualLevel++;
-		PlayerPrefs.SetInt(this.ActualLevelKey, this.gameOversOfActualLevel);
+		gameOversOfActualLevel++;
+		PlayerPrefs.SetInt(ActualLevelKey, gameOversOfActualLevel);
 	}
 
 	public void SetHeartOfActualLevel(int nrOfHearts, int coins)
@@ -105,35 +105,35 @@ public class GameOverCounterAndHelper : MonoBehaviour
 		this.nrOfHearts = nrOfHearts;
 		this.coins = coins;
 		PlayerPrefs.SetInt("nrOfHearts", nrOfHearts);
-		if (!this.HeartListDifficultyHighReactivated && nrOfHearts + coins / 10 <= 1)
+		if (!HeartListDifficultyHighReactivated && nrOfHearts + coins / 10 <= 1)
 		{
-			this.HeartListDifficultyHighReactivated = true;
-			Cheese.gameDifficulty = this.gameDifficulty = 0;
-			foreach (GameObject obj in this.HeartListDifficultyHigh)
+			HeartListDifficultyHighReactivated = true;
+			Cheese.gameDifficulty = gameDifficulty = 0;
+			foreach (GameObject heart in HeartListDifficultyHigh)
 			{
-				if (obj != null)
+				if (heart != null)
 				{
-					obj.SetActive(true);
+					heart.SetActive(true);
 				}
 			}
-			foreach (GameObject obj2 in this.EnemyListDifficultyEasy)
+			foreach (GameObject enemy in EnemyListDifficultyEasy)
 			{
-				if (obj2 != null)
+				if (enemy != null)
 				{
-					obj2.SetActive(false);
+					enemy.SetActive(false);
 				}
 			}
 			Debug.Log("Reactivate cheese for lower difficulty");
 		}
-		if (!this.HeartListDifficultyMediumReactivated && nrOfHearts + coins / 10 <= 2)
+		if (!HeartListDifficultyMediumReactivated && nrOfHearts + coins / 10 <= 2)
 		{
-			this.HeartListDifficultyMediumReactivated = true;
-			Cheese.gameDifficulty = this.gameDifficulty = Mathf.Min(this.gameDifficulty, 1);
-			foreach (GameObject obj3 in this.HeartListDifficultyMedium)
+			HeartListDifficultyMediumReactivated = true;
+			Cheese.gameDifficulty = gameDifficulty = Mathf.Min(gameDifficulty, 1);
+			foreach (GameObject heart in HeartListDifficultyMedium)
 			{
-				if (obj3 != null)
+				if (heart != null)
 				{
-					obj3.SetActive(true);
+					heart.SetActive(true);
 				}
 			}
 			Debug.Log("Reactivate cheese for lowest difficulty");
