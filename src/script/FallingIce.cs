@@ -28,8 +28,7 @@ public class FallingIce : FixedEnemy {
 	
 		if(myRigidbody2D.isKinematic){
 			if(player != null){
-				Vector3 d = player.transform.position;
-				if(d.x > transform.position.x){
+				if(player.transform.position.x > transform.position.x){
                     AudioSource audioSource = GetComponent<AudioSource> ();
                     audioSource.volume = PlayerPrefs.GetFloat ("NoiseSlider");
                     audioSource.Play ();

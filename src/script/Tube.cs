@@ -8,8 +8,7 @@ public class Tube : MonoBehaviour {
 
 
 	public Vector2 GetConnectionPoint(){
-		Vector3 d = connectionPoint.transform.position;
-		return new Vector2(d.x, connectionPoint.transform.position.y);
+		return new Vector2(connectionPoint.transform.position.x, connectionPoint.transform.position.y);
 	}	
 
 

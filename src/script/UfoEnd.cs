@@ -75,8 +75,7 @@ public class UfoEnd : MonoBehaviour {
 	void FixedUpdate () {
 		if(state == STATE.FLY){
 			transform.position = Vector2.MoveTowards(transform.position, new Vector2(flyTargetlPosition.transform.position.x, flyTargetlPosition.transform.position.y), 0.1f);
-			Vector3 d = transform.position;
-			if (d.y >= flyTargetlPosition.transform.position.y - 0.1f){
+			if (transform.position.y >= flyTargetlPosition.transform.position.y - 0.1f){
 				AudioSource audioSource = GetComponent<AudioSource>();
 				audioSource.volume = PlayerPrefs.GetFloat("NoiseSlider");
 				audioSource.Play();

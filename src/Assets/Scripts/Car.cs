@@ -37,17 +37,14 @@ public class Car : PlayerControlBase {
 
     protected void FixedUpdate() {
         float dir = 0;
-        bool jdone = false;
         if (joystick != null) {
             dir = joystick.GetH();
             if (dir == 0) {
                 buttonRight = false;
                 buttonLeft = false;
             }
-            jdone = true;
         } else if (JoystickMode.isOnPC) {
             dir = Input.GetAxis("Horizontal");
-            jdone = true;
         }
 
         if (!Input.GetMouseButton(0)) {
@@ -83,10 +80,7 @@ public class Car : PlayerControlBase {
         jointmotor1.motor = motor1;
         jointmotor2.motor = motor2;
 
-        Vector2 tmp;
-
-        tmp = myRigidbody2D.velocity;
-        if (tmp.y < -0.1) {
+        if (myRigidbody2D.velocity.y < -0.1) {
             foreach (var ladder in ladderList) {
                 ladder.enableRect();
             }
@@ -216,7 +210,7 @@ public class Car : PlayerControlBase {
         }
 
         if(collider.gameObject.CompareTag("Tube")) {
-             var script= (Tube) collider.gameObject.GetComponent(typeof(Tube));
+             var script= collider.gameObject.GetComponent<Tube>();
              tubingPosition=script.GetConnectionPoint();
              myRigidbody2D.velocity=new Vector2(0,0);
              myRigidbody2D.gravityScale=0;
@@ -230,8 +224,7 @@ public class Car : PlayerControlBase {
         }
 
         // death for edges
-        float angle;
-        angle = transform.rotation.eulerAngles.z; 
+        float angle = transform.rotation.eulerAngles.z; 
         if(angle>250 || angle<110) {
             Debug.Log("angle="+angle);
             return;

@@ -261,10 +261,9 @@ public class FlyingElephant : PlayerControlBase
 
 		Invoke("ThrowCheeseBombDone", 0.25f);
 
-		Vector3 v;
-		v = new Vector3(transform.position.x + 1.2f, transform.position.y + 1.5f, -3.1f);
+		Vector3 v = new Vector3(transform.position.x + 1.2f, transform.position.y + 1.5f, -3.1f);
 
-		GameObject go = (GameObject)Instantiate(cheeseBombExp, v, Quaternion.identity);
+		GameObject go = Instantiate(cheeseBombExp, v, Quaternion.identity);
 		Rigidbody2D rb = go.GetComponent<Rigidbody2D>();
 		rb.AddForce(new Vector2(45f, 30f));
 	}

@@ -31,8 +31,8 @@ public class Joystick : MonoBehaviour
 		cursor.SetActive(false);
 		arrow.SetActive(false);
 		renderer2 = cursor.GetComponent<SpriteRenderer>();
-		screenLimit = (float)Screen.height - 90f;
-		OFFSET_H = ((float)Screen.width + (float)Screen.height) / 40f;
+		screenLimit = Screen.height - 90f;
+		OFFSET_H = (Screen.width + Screen.height) / 40f;
 		OFFSET_L = OFFSET_H * ALPHA;
 		offset = OFFSET_H;
 
@@ -80,12 +80,12 @@ public class Joystick : MonoBehaviour
 
 	public float GetH()
 	{
-		return (float) h;
+		return h;
 	}
 
 	public float GetV()
 	{
-		return (float) v;
+		return v;
 	}
 
 	public void Reset()

@@ -17,7 +17,7 @@ public class RoboKong : MonoBehaviour {
 
     private void throwStone() {
         anim.SetBool("Throw", false);
-        GameObject tmp = (GameObject)Instantiate(stone);
+        GameObject tmp = Instantiate(stone);
         tmp.transform.position = this.transform.position;
         Invoke("TakeStone1", repeatRate);
     }

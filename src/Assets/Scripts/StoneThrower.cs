@@ -14,7 +14,7 @@ public class StoneThrower : MonoBehaviour {
 	}
 
 	private void throwStone() {
-		GameObject tmp = (GameObject)Instantiate(stone);
+		GameObject tmp = Instantiate(stone);
 		tmp.transform.position = this.transform.position;
 		Invoke("throwStone", repeatRate);
 	}

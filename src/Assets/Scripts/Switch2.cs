@@ -30,8 +30,7 @@ public class Switch2 : MonoBehaviour {
 			if (tigerScript != null) {
 				tigerScript.ShowHand();
 			}
-			ISwitch2 obj2 = obj.GetComponent<ISwitch2>();
-			obj2.SwitchOn();
+			obj.GetComponent<ISwitch2>().SwitchOn();
 		}
 	}
 }

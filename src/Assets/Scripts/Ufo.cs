@@ -101,7 +101,7 @@ public class Ufo : PlayerControlBase {
 
         if (state == MoonState.Fying && transform.position.x + 30 > moon.transform.position.x) {
             state = MoonState.MoonPositionSetDone;
-            moon.transform.position = new Vector3(moon.transform.position.x, transform.transform.position.y, moon.transform.position.z);
+            moon.transform.position = new Vector3(moon.transform.position.x, transform.position.y, moon.transform.position.z);
         } else if (state == MoonState.MoonPositionSetDone && transform.position.x + 20 > moon.transform.position.x) {
             myRigidbody2D.freezeRotation = false;
             myRigidbody2D.AddTorque(50);
