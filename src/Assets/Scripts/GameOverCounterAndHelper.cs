@@ -105,7 +105,7 @@ public class GameOverCounterAndHelper : MonoBehaviour
 		this.nrOfHearts = nrOfHearts;
 		this.coins = coins;
 		PlayerPrefs.SetInt("nrOfHearts", nrOfHearts);
-		if (!HeartListDifficultyHighReactivated && nrOfHearts + coins / 10 <= 1)
+		if (!HeartListDifficultyHighReactivated && nrOfHearts + coins / StatusPanel.COINS_PER_HEART <= 1)
 		{
 			HeartListDifficultyHighReactivated = true;
 			Cheese.gameDifficulty = gameDifficulty = 0;
@@ -125,7 +125,7 @@ public class GameOverCounterAndHelper : MonoBehaviour
 			}
 			Debug.Log("Reactivate cheese for lower difficulty");
 		}
-		if (!HeartListDifficultyMediumReactivated && nrOfHearts + coins / 10 <= 2)
+		if (!HeartListDifficultyMediumReactivated && nrOfHearts + coins / StatusPanel.COINS_PER_HEART <= 2)
 		{
 			HeartListDifficultyMediumReactivated = true;
 			Cheese.gameDifficulty = gameDifficulty = Mathf.Min(gameDifficulty, 1);

@@ -21,7 +21,7 @@ public class StatusPanel : MonoBehaviour {
 	public Image hearth1, hearth2, hearth3, hearth4, hearth5;
 	private Image[] hearths = new Image[5];
 	
-	private const int COINS_PER_HEART = 10;
+	public const int COINS_PER_HEART = 10;
 	private int coins;
 	
 	public Button itemButton1, itemButton2, itemButton3, itemButton4;
