@@ -1,4 +1,4 @@
-// Job 4: the car.
+// Tests of the car.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

@@ -1,4 +1,4 @@
-// Job 8: the difficulty, chosen by the game overs of this level and the last one.
+// Tests of the difficulty, chosen by the game overs of this level and the last one.
 using System.IO;
 using UnityEngine;
 using Xunit;

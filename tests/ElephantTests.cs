@@ -1,4 +1,4 @@
-// Job 5: the flying elephant and the grey clouds.
+// Tests of the flying elephant and the grey clouds.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

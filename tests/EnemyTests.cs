@@ -1,4 +1,4 @@
-// Job 10: enemies and hazards.
+// Tests of enemies and hazards.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

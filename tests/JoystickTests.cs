@@ -1,4 +1,4 @@
-// Job 12: the virtual joystick.
+// Tests of the virtual joystick.
 using UnityEngine;
 using Xunit;
 

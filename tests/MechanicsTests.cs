@@ -1,4 +1,4 @@
-// Job 11: level mechanics.
+// Tests of level mechanics.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 1 and 2: the main menu and its settings, and the level progress.
+// Tests of the main menu and its settings, and the level progress.
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// Job 7: the status panel.
+// Tests of the status panel.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

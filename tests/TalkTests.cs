@@ -1,4 +1,4 @@
-// Job 9: talks and item exchange.
+// Tests of talks and item exchange.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

@@ -1,4 +1,4 @@
-// Job 3: the tiger on foot.
+// Tests of the tiger on foot.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

@@ -1,4 +1,4 @@
-// Job 6: the ufo.
+// Tests of the ufo.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
